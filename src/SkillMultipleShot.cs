@@ -1,0 +1,41 @@
+using System.Collections;
+using UnityEngine;
+
+public class SkillMultipleShot : Skill
+{
+	public int shootCount = 3;
+
+	public override void Fire()
+	{
+		UIManager.Instance.AddSkillCutScene(CHARACTERTYPE.ARCHER, 1);
+		UIManager.Instance.OffSkillUIGroup();
+		StartCoroutine(SkillFire());
+	}
+
+	public override IEnumerator SkillFire()
+	{
+		yield return new WaitForSecondsRealtime(1.41f);
+		AudioManager.Instance.PlaySFX("archer_skill");
+		Vector3 spawnPos = base.transform.position + new Vector3(0f, 1.5f, 0f);
+		// Integer division gives a symmetric fan: shootCount 3 runs i from -1 to 1, and 4 also
+		// runs -2 to 2, firing 5.
+		for (int i = -shootCount / 2; i <= shootCount / 2; i++)
+		{
+			if (ObjectPoolManager.TryGetNextObject("ArrowBall", spawnPos, Quaternion.identity, out var newObj))
+			{
+				Ball component = newObj.GetComponent<Ball>();
+				Vector3 dir = Vector3.up;
+				// Each step tilts the arrow by 0.2 on x before normalizing, so i = 1 gives about
+				// 11 degrees off vertical.
+				dir.x = (float)i * 0.2f;
+				dir.Normalize();
+				component.transform.up = dir;
+				component.Fire(dir, false, false);
+			}
+		}
+	}
+
+	public override void StopSkill()
+	{
+	}
+}

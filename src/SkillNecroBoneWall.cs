@@ -1,0 +1,55 @@
+using System.Collections;
+using UnityEngine;
+
+public class SkillNecroBoneWall : Skill
+{
+	public GameObject skillEffectSrc;
+
+	private Animator effectAnim;
+
+	private GameObject effectObj;
+
+	public override void Fire()
+	{
+		UIManager.Instance.AddSkillCutScene(CHARACTERTYPE.NECRO, 1);
+		UIManager.Instance.OffSkillUIGroup();
+		StartCoroutine(SkillFire());
+	}
+
+	public override IEnumerator SkillFire()
+	{
+		yield return new WaitForSecondsRealtime(1.41f);
+		if ((bool)skillEffectSrc)
+		{
+			effectObj = Object.Instantiate(skillEffectSrc, Vector3.zero, Quaternion.identity);
+		}
+		// Recasting restarts the 15-second lifetime rather than stacking a second timer.
+		if (IsInvoking("DestroyBoneWall"))
+		{
+			CancelInvoke("DestroyBoneWall");
+		}
+		Invoke("DestroyBoneWall", 15f);
+	}
+
+	public override void StopSkill()
+	{
+		DestroyBoneWall();
+	}
+
+	/// <summary>
+	/// Can run from StopSkill or from the Invoke; both paths cancel the pending call and null
+	/// effectObj so a repeat does nothing.
+	/// </summary>
+	private void DestroyBoneWall()
+	{
+		if (IsInvoking("DestroyBoneWall"))
+		{
+			CancelInvoke("DestroyBoneWall");
+		}
+		if ((bool)effectObj)
+		{
+			Object.Destroy(effectObj);
+			effectObj = null;
+		}
+	}
+}
