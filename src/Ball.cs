@@ -1,5 +1,4 @@
 using UnityEngine;
-using Spine.Unity;
 using Random = UnityEngine.Random;
 using System.Collections.Generic;
 using DG.Tweening;

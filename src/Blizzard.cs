@@ -18,6 +18,8 @@ public class Blizzard : MonoBehaviour
         // The object destroys itself after destroyTime (3.8 s), which is later than the damage
         // duration (3 s).
         Invoke("Destroy", destroyTime);
+        // Enemies get their speed back when the damage duration ends.
+        Invoke("RollBack", duration);
 
         totalTime = 0;
     }

@@ -7,13 +7,14 @@ using DG.Tweening;
 public class BlockTeleport : Block
 {
 	/// <summary>
-	/// Teleport also runs after the base call has destroyed the block, and then it re-registers the
-	/// inactive block in the grid.
+	/// Teleport runs only while the block survives the base call; a destroyed block stays out of
+	/// the grid.
 	/// </summary>
 	public override void OnCollisionEnter2D(Collision2D col)
 	{
 		base.OnCollisionEnter2D(col);
-		TelePort();
+		if (gameObject.activeSelf)
+			TelePort();
 	}
 
 	void TelePort()

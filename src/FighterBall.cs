@@ -1,5 +1,4 @@
 using UnityEngine;
-using Spine;
 using Random = UnityEngine.Random;
 
 public class FighterBall : Ball

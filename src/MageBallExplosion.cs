@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Random = UnityEngine.Random;
 using System.Collections.Generic;
-using SkeletonRenderTexture;
-using Spine.Unity;
-using Spine;
 using DG.Tweening;
 
 /// <summary>

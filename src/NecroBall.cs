@@ -1,6 +1,5 @@
 using UnityEngine;
 using Random = UnityEngine.Random;
-using Spine;
 public class NecroBall : Ball
 {
     public override void Awake()

@@ -1,0 +1,32 @@
+public enum CHARACTERTYPE
+{
+    MAGE, BERSERKER, WARRIOR, ARCHER, HEALER, THIEF, GRIMREAPER, JOKER, NECRO, BABARIAN, DRUID, ELEMENTALMASTER, MAGEWARRIOR, MUSICIAN, FIGHTER, CHARACTERTYPE_END
+}
+
+public enum SKINTYPE
+{
+    NORMAL, A, B, C
+}
+
+public enum CARDTYPE
+{
+    PHYSICSUP, MAGICUP, HEAL, SKILLCHARGE, COIN
+}
+
+public enum TOUCHTYPE
+{
+    VERTICAL, HORIZONTAL
+}
+
+public enum SKILLAMOUNT
+{
+    ONE, TWO
+}
+
+/// <summary>
+/// The pool key of a block kind is its name (type.ToString()).
+/// </summary>
+public enum BlockType
+{
+    NONE, BLOCK1, BLOCK3, BLOCK5, INVINCIBLE, BOMB, GOLD, LAUNCHER, RADIALFIRE, TELEPORT
+}
