@@ -37,10 +37,7 @@ public static class Program
         Console.WriteLine($"stage 1: {BlockManager.Instance.spawnList.Count} blocks, party: {string.Join(", ", game.characterBarGroup.characterList.Select(c => c.myType))}");
 
         // Aim up and to the right, then release.
-        TouchManager touch = TouchManager.Instance;
-        touch.OnPointerDown(Pointer(new Vector3(0, 0)));
-        touch.OnDrag(Pointer(new Vector3(1, 2)));
-        touch.OnPointerUp(Pointer(new Vector3(1, 2)));
+        Swipe(new Vector3(0, 0), new Vector3(1, 2));
         Ball first = game.ballShoot.balls[0];
         Console.WriteLine($"launch: isBallShoot={game.isBallShoot} isNowPlaying={game.isNowPlaying}, {first.name} flies at {first.rigidbody2D.velocity}");
         Host.Run(0.3f, Frame);
@@ -97,8 +94,7 @@ public static class Program
         Console.WriteLine($"stage 2: {BlockManager.Instance.spawnList.Count} blocks, balls ready: {game.ballShoot.balls.All(b => b.gameObject.activeSelf)}, isBallShoot={game.isBallShoot}");
 
         // Launch again and lose every ball below the party.
-        touch.OnPointerDown(Pointer(new Vector3(-1, 2)));
-        touch.OnPointerUp(Pointer(new Vector3(-1, 2)));
+        Swipe(new Vector3(-1, 2), new Vector3(-1, 2));
         GameObject outLine = GameObject.Find("CheckObjectOut");
         foreach (Ball ball in game.ballShoot.balls)
             Host.Contact("OnTriggerEnter2D", ball.gameObject, outLine);
@@ -110,6 +106,21 @@ public static class Program
         ScoreScene score = game.scoreScene;
         Console.WriteLine($"game over: score {score.scoreText.text}, best {score.bestScoreText.text}, coin-ad button: {score.coinADSButton.gameObject.activeSelf}");
         return 0;
+    }
+
+    /// <summary>
+    /// A finger pressed, dragged and lifted; the touch blocker catches it while it is shown.
+    /// </summary>
+    static void Swipe(Vector3 from, Vector3 to)
+    {
+        if (GameObject.Find("TouchBlock") != null)
+        {
+            Console.WriteLine("touch: blocked");
+            return;
+        }
+        TouchManager.Instance.OnPointerDown(Pointer(from));
+        TouchManager.Instance.OnDrag(Pointer(to));
+        TouchManager.Instance.OnPointerUp(Pointer(to));
     }
 
     /// <summary>

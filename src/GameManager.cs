@@ -110,6 +110,8 @@ public class GameManager : MonoBehaviour
         stageLoop.MoveStop();
         BlockManager.Instance.SpawnStage(SCORE);
         ReadyBalls();
+        // The reward pick blocked touch (StageClearPopup); the next aim needs it back.
+        UIManager.Instance.TouchBlockOff();
         UIManager.Instance.ForMoveUIOn();
     }
 

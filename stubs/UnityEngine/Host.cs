@@ -99,10 +99,12 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
-            foreach (GameObject g in gameObjects.ToArray())
+            foreach (GameObject g in gameObjects)
+            {
                 g.destroyed = true;
-            foreach (Behaviour b in behaviours)
-                b.destroyed = true;
+                foreach (Component c in g.components)
+                    c.destroyed = true;
+            }
             gameObjects.Clear();
             behaviours.Clear();
             coroutines.Clear();

@@ -89,9 +89,17 @@ namespace UnityEngine
         /// <summary>
         /// Clones the whole hierarchy with every component and its serialized fields; references
         /// inside the hierarchy point at the clones. The clone runs Awake/OnEnable when active.
+        /// An asset (ScriptableObject) is copied alone with its serialized fields.
         /// </summary>
         static T Clone<T>(T original, Transform parent, bool placed, Vector3 position, Quaternion rotation) where T : Object
         {
+            if (original is ScriptableObject)
+            {
+                var asset = (T)Activator.CreateInstance(original.GetType());
+                asset.name = original.name + "(Clone)";
+                CopyFields(original, asset, new Dictionary<Object, Object>());
+                return asset;
+            }
             GameObject source = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(source, map);
@@ -149,7 +157,7 @@ namespace UnityEngine
                 t.localScale = f.localScale;
                 return;
             }
-            for (Type type = from.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
+            for (Type type = from.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(ScriptableObject); type = type.BaseType)
             {
                 bool engine = type.Namespace != null && (type.Namespace.StartsWith("UnityEngine") || type.Namespace.StartsWith("DG"));
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
