@@ -131,11 +131,12 @@ public class ShotTests : World
 
         foreach (string pool in new[] { "SwardBall", "KnifeBall" })
         {
-            Ball ball = Pooled(pool, new Vector3(0, 6.9f)).GetComponent<Ball>();
+            Ball ball = Pooled(pool, new Vector3(0, 6.85f)).GetComponent<Ball>();
             ball.Fire(Vector3.up);
             Run(0.2f);
             Assert.False(ball.gameObject.activeSelf);
-            Assert.InRange(ball.transform.position.y, 7f, 7.2f);
+            // Gone at the first step past 7: 6.95 then 7.05.
+            Assert.InRange(ball.transform.position.y, 7.001f, 7.1f);
         }
 
         Ball meteor = Scenes.New("MeteorBall", null, typeof(MeteorBall)).GetComponent<Ball>();
