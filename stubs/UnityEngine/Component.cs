@@ -22,16 +22,6 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return gameObject.CompareTag(tag);
-        }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
@@ -56,11 +46,6 @@ namespace UnityEngine
         {
             return gameObject.GetComponentInParent<T>();
         }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            gameObject.SendMessage(methodName, value);
-        }
     }
 
     public class Behaviour : Component
@@ -83,11 +68,6 @@ namespace UnityEngine
                 else if (!value)
                     Host.Disable(this);
             }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return enabledState; }
         }
     }
 

@@ -63,7 +63,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float clipLength = 1f;
-        public string stateName;
         float time;
 
         void OnEnable()
@@ -78,7 +77,6 @@ namespace UnityEngine
 
         public void Play(string stateName)
         {
-            this.stateName = stateName;
             time = 0f;
         }
 
@@ -176,7 +174,7 @@ namespace UnityEngine
         /// </summary>
         public static Camera main
         {
-            get { return Host.behaviours.OfType<Camera>().FirstOrDefault(c => c.enabledState && c.CompareTag("MainCamera")); }
+            get { return Host.behaviours.OfType<Camera>().FirstOrDefault(c => c.enabledState && c.gameObject.CompareTag("MainCamera")); }
         }
 
         /// <summary>
