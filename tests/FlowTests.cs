@@ -54,6 +54,7 @@ public class FlowTests : World
         Assert.All(game.ballShoot.balls, b => Assert.Equal(game.ballStartPosition, b.transform.position));
         Assert.False(game.isBallShoot);
         Assert.NotNull(GameObject.Find("PlayUI"));
+        Assert.Null(GameObject.Find("TouchBlock"));
     }
 
     [Fact]
