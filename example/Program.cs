@@ -70,14 +70,16 @@ public static class Program
         SwardBall sword = Object.FindObjectOfType<SwardBall>();
         Console.WriteLine($"skill: a sword flies up at {sword.rigidbody2D.velocity} with damage {sword.damage}");
 
-        // The last blocks break: stage clear.
+        // The last breakable blocks break: stage clear, the unbreakable one left standing.
         foreach (GameObject block in BlockManager.Instance.spawnList.ToArray())
         {
-            while (block.activeSelf)
+            while (block.activeSelf && block.GetComponent<Block>().maxCollisionCount != -1)
                 Host.Contact("OnCollisionEnter2D", first.gameObject, block);
         }
         Host.Frame(Frame);
-        Console.WriteLine($"stage clear: SCORE={game.SCORE}, reward popup open: {game.stageClearPopup.gameObject.activeSelf}, timeScale={Time.timeScale}");
+        Console.WriteLine($"stage clear: SCORE={game.SCORE} with {BlockManager.Instance.spawnList.Count} unbreakable block left; the trees close");
+        Host.Run(0.55f, Frame);
+        Console.WriteLine($"trees closed at x={game.backTree.frontTree.position.x:F2}, reward popup open: {game.stageClearPopup.gameObject.activeSelf}, timeScale={Time.timeScale}");
         Host.Run(1.5f, Frame);
         Card card = game.stageClearPopup.card02;
         Console.WriteLine($"cards dealt: {game.stageClearPopup.card01.myType}, {card.myType}, {game.stageClearPopup.card03.myType}");

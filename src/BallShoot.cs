@@ -37,8 +37,10 @@ public class BallShoot : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoin
         }
         GameManager.Instance.isBallShoot = true;
         GameManager.Instance.isNowPlaying = true;
-        // The press was also handed to ScrollTouch; release it there.
+        // The press was also handed to ScrollTouch (black screen off); release it there as its own
+        // release would.
         TouchManager.Instance.ScrollTouchReset();
+        UIManager.Instance.BlackScreenOn();
     }
 
     private void Aim(PointerEventData eventData)

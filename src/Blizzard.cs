@@ -31,6 +31,8 @@ public class Blizzard : MonoBehaviour
 
     void Destroy()
     {
+        // An enemy that entered after the damage duration is restored as the field goes.
+        RollBack();
         GameObject.Destroy(gameObject);
     }
 

@@ -35,8 +35,9 @@ public class DruidBall : Ball
             if( newObj != null)
             {
                 // vineSize scales the slow area; the hidden skill's 1.5 covers 2.25 times the
-                // area.
-                newObj.transform.localScale = new Vector3(vineSize, vineSize, vineSize);
+                // area. The vine's own grow-in (to 1) gives way to one that ends at vineSize.
+                newObj.transform.DOKill();
+                newObj.transform.DOScale(vineSize, 0.8f).SetEase(Ease.OutBack);
                 DruidBallVine script = newObj.GetComponent<DruidBallVine>();
                 if (script != null)
                 {

@@ -38,7 +38,8 @@ public class GameManager : MonoBehaviour
 
     private void Update()
     {
-        if (isNowPlaying && BlockManager.Instance.spawnList.Count == 0)
+        // Unbreakable blocks (maxCollisionCount -1) do not hold the stage; SpawnStage removes them.
+        if (isNowPlaying && BlockManager.Instance.spawnList.TrueForAll(b => b.GetComponent<Block>().maxCollisionCount == -1))
         {
             StageClear();
         }
@@ -164,12 +165,16 @@ public class GameManager : MonoBehaviour
         coinList.Clear();
         StopAllSkills();
         backTree.TreeOn();
-        stageClearPopup.gameObject.SetActive(true);
         StartCoroutine(WaitStageClearPopup());
     }
 
+    /// <summary>
+    /// The popup pauses the game, so it opens only once the trees have closed (TreeOn, 0.5 s).
+    /// </summary>
     private IEnumerator WaitStageClearPopup()
     {
+        yield return new WaitForSeconds(0.5f);
+        stageClearPopup.gameObject.SetActive(true);
         yield return new WaitUntil(() => !stageClearPopup.gameObject.activeSelf);
         backTree.TreeOff();
     }

@@ -19,6 +19,8 @@ public class SkillNecroBoneWall : Skill
 	public override IEnumerator SkillFire()
 	{
 		yield return new WaitForSecondsRealtime(1.41f);
+		// The earlier wall goes when the new one rises.
+		DestroyBoneWall();
 		if ((bool)skillEffectSrc)
 		{
 			effectObj = Object.Instantiate(skillEffectSrc, Vector3.zero, Quaternion.identity);

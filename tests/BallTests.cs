@@ -222,5 +222,9 @@ public class BallTests : PlayWorld
         Run(0.2f);
         Assert.Equal(1f, goblin.enemyType.slowRatio);
         Assert.True(vine == null);
+        Give(druid, game.characterBarGroup.characterList[0], true);
+        Hit(druid.gameObject, wall);
+        Run(0.8f);
+        Assert.Equal(1.5f, Object.FindObjectOfType<DruidBallVine>().transform.localScale.x, 3);
     }
 }

@@ -39,10 +39,14 @@ public class EffectTests : World
         Assert.Equal(0.5f, goblin.enemyType.slowRatio);
         Run(0.2f);
         Assert.Equal(1f, goblin.enemyType.slowRatio);
+        // A late entrant, past the 3 s of damage, gets its speed back when the field goes.
+        Touch(blizzard, goblin.gameObject);
         Run(0.6f);
         Assert.True(blizzard != null);
+        Assert.Equal(0.5f, goblin.enemyType.slowRatio);
         Run(0.2f);
         Assert.True(blizzard == null);
+        Assert.Equal(1f, goblin.enemyType.slowRatio);
         // Entered at 1 s: 0.05 every 0.3 s over the 2 s left.
         Assert.Equal(5f - 6 * 0.05f, goblin.enemyHealth.hp, 3);
     }

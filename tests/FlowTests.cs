@@ -17,7 +17,7 @@ public class FlowTests : World
     {
         foreach (GameObject block in BlockManager.Instance.spawnList.ToArray())
         {
-            while (block.activeSelf)
+            while (block.activeSelf && block.GetComponent<Block>().maxCollisionCount != -1)
                 Hit(ball.gameObject, block);
         }
     }
@@ -29,9 +29,16 @@ public class FlowTests : World
         Assert.Equal(new[] { "Brave", "Archer", "Muse" }, Find<DockCharacter>("DockCharacter").chars.Select(c => c.nameText.text));
         BreakAll(game.ballShoot.balls[0]);
         Host.Frame(Frame);
+        // The unbreakable block left does not hold the stage.
+        Assert.Equal(BlockType.INVINCIBLE, BlockManager.Instance.spawnList.Single().GetComponent<Block>().myBlockType);
         Assert.Equal(1, game.SCORE);
-        Assert.True(game.stageClearPopup.gameObject.activeSelf);
         Assert.All(game.ballShoot.balls, b => Assert.False(b.gameObject.activeSelf));
+        // The trees close before the popup pauses the game.
+        Assert.False(game.stageClearPopup.gameObject.activeSelf);
+        Run(0.55f);
+        Assert.Equal(0f, game.backTree.frontTree.position.x, 2);
+        Assert.Equal(0f, game.backTree.backTree.position.x, 2);
+        Assert.True(game.stageClearPopup.gameObject.activeSelf);
 
         Run(1.2f);
         game.stageClearPopup.card01.cardButton.onClick.Invoke();
@@ -44,13 +51,13 @@ public class FlowTests : World
         Run(1.2f);
         Assert.Equal(-8f, game.backTree.frontTree.position.x, 2);
         Assert.Equal(8f, game.backTree.backTree.position.x, 2);
-        Assert.Empty(BlockManager.Instance.spawnList);
+        Assert.Single(BlockManager.Instance.spawnList);
         Run(1.5f);
         Transform[] trees = game.stageLoop.sideTreeList.OrderBy(t => t.position.y).ToArray();
         Assert.Equal(new[] { -4, -5, -6, -7 }, trees.Select(t => t.GetComponent<SpriteRenderer>().sortingOrder));
         // 2 s (and a frame or so) at 5 units/s moves each tree 10 down; the two that passed -8.5 went up 18.
         Assert.All(trees.Zip(new[] { -5.5f, -1f, 3.5f, 8f }), p => Assert.InRange(p.First.position.y, p.Second - 0.3f, p.Second));
-        Assert.Equal(10, BlockManager.Instance.spawnList.Count);
+        Assert.Equal(11, BlockManager.Instance.spawnList.Count);
         Assert.All(game.ballShoot.balls, b => Assert.Equal(game.ballStartPosition, b.transform.position));
         Assert.False(game.isBallShoot);
         Assert.NotNull(GameObject.Find("PlayUI"));
@@ -63,7 +70,7 @@ public class FlowTests : World
         GameManager game = Play();
         StageClearPopup popup = game.stageClearPopup;
         BreakAll(game.ballShoot.balls[0]);
-        Host.Frame(Frame);
+        Run(0.55f);
         Card[] cards = { popup.card01, popup.card02, popup.card03 };
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(3, cards.Select(c => c.myType).Distinct().Count());

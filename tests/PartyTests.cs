@@ -24,6 +24,7 @@ public class PartyTests : PlayWorld
 
         Tap(new Vector3(0f, 2f));
         Assert.False(scroll.gameObject.activeSelf);
+        Assert.True(black.activeSelf);
         // The aim's pointer was 0; the scroll must have been freed for pointer 1.
         touch.OnPointerDown(Pointer(Vector3.zero, 1));
         Assert.False(black.activeSelf);

@@ -138,6 +138,12 @@ public class SkillTests : World
         Assert.NotNull(GameObject.Find("NecroBoneWall(Clone)"));
         Run(0.2f);
         Assert.Null(GameObject.Find("NecroBoneWall(Clone)"));
+        // A recast replaces the standing wall.
+        Cast(2);
+        Run(5.1f);
+        Cast(2);
+        Run(1.5f);
+        Assert.Single(Object.FindObjectsOfType<BoxCollider2D>(), c => c.name == "NecroBoneWall(Clone)");
     }
 
     [Fact]
