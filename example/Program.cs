@@ -7,8 +7,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// The start: does the engine's part only. It opens the main menu, presses Select on the skin
-/// carousel, and plays a short round with what a finger, the physics and the clock would send,
+/// The start: does the engine's part only. It opens the main menu, taps the centred hero card,
+/// presses Select on the skin carousel, and plays a short round with what a finger, the physics and the clock would send,
 /// printing what the game's code did.
 /// </summary>
 public static class Program
@@ -28,8 +28,19 @@ public static class Program
         GameObject.Find("Play").GetComponent<Button>().onClick.Invoke();
         Host.Run(3f, Frame);
         Console.WriteLine($"skin carousel: {Object.FindObjectOfType<SkinCardCenterChecker>().cardList.Count} skins, Select shown: {GameObject.Find("Select") != null}");
+        // The hero-card panel: tap the centred card for its info.
+        GameObject.Find("HeroCardsButton").GetComponent<Button>().onClick.Invoke();
+        Host.Run(2f, Frame);
+        CustomizeCard focused = Object.FindObjectsOfType<CustomizeCard>().Single(c => c.GetComponent<Button>().enabled);
+        focused.GetComponent<Button>().onClick.Invoke();
+        Console.WriteLine($"hero cards: {focused.name} is focused; its info shows {GameObject.Find("CardInfoPopup").transform.FindChild("Name").GetComponent<Text>().text}");
+        GameObject.Find("CardInfoPopup").SetActive(false);
+        GameObject.Find("Play").GetComponent<Button>().onClick.Invoke();
+        Host.Run(3f, Frame);
         GameObject.Find("Select").GetComponent<Button>().onClick.Invoke();
         Host.Frame(Frame);
+        Console.WriteLine($"select: the scene-change wipe plays: {GameObject.Find("MainSceneChange") != null}, scene still {SceneManager.GetActiveScene().name}");
+        Host.Run(1.3f, Frame);
         Console.WriteLine($"scene loaded: {SceneManager.GetActiveScene().name}");
 
         GameManager game = GameManager.Instance;

@@ -1,14 +1,50 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Opens the hero info popup for the CustomizeCard (among its children) nearest centerPos.
+/// Gives each child CustomizeCard its hero, keeps the one nearest centerPos focused, and opens the
+/// hero info popup for it.
 /// </summary>
 public class CardCenterChecker : MonoBehaviour
 {
     public CardInfoPopup cardInfoPopup;
     public Transform centerPos;
 
-    public void InfoPopupOn()
+    private CustomizeCard currCard;
+
+    private void OnEnable()
+    {
+        foreach (CustomizeCard card in GetComponentsInChildren<CustomizeCard>())
+        {
+            card.SetCharacter(card.myType);
+        }
+        currCard = null;
+        StartCoroutine(CheckNearCard());
+    }
+
+    /// <summary>
+    /// Waits a frame so the cards' own OnEnable has reset them, then refocuses whenever another
+    /// card becomes the nearest.
+    /// </summary>
+    IEnumerator CheckNearCard()
+    {
+        while (true)
+        {
+            yield return null;
+            CustomizeCard nearest = NearestCard();
+            if (nearest != currCard && nearest != null)
+            {
+                if (currCard != null)
+                {
+                    currCard.FocusOff();
+                }
+                currCard = nearest;
+                currCard.FocusOn();
+            }
+        }
+    }
+
+    private CustomizeCard NearestCard()
     {
         CustomizeCard nearest = null;
         float minDistance = float.MaxValue;
@@ -21,7 +57,12 @@ public class CardCenterChecker : MonoBehaviour
                 nearest = card;
             }
         }
+        return nearest;
+    }
+
+    public void InfoPopupOn()
+    {
         cardInfoPopup.gameObject.SetActive(true);
-        cardInfoPopup.SetCharacter(nearest.myType);
+        cardInfoPopup.SetCharacter(NearestCard().myType);
     }
 }

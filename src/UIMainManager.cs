@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -9,6 +10,7 @@ public class UIMainManager : MonoBehaviour
     public string rateURL;
     public GameObject touchBlock;
     public string gameSceneName = "GameScene";
+    public MainSceneChange mainSceneChange;
 
     private void Awake()
     {
@@ -35,8 +37,18 @@ public class UIMainManager : MonoBehaviour
         touchBlock.SetActive(false);
     }
 
+    /// <summary>
+    /// The wipe plays in first; the game scene loads once it covers the screen.
+    /// </summary>
     public void LoadGameScene()
     {
+        mainSceneChange.gameObject.SetActive(true);
+        StartCoroutine(LoadGameSceneCoroutine());
+    }
+
+    private IEnumerator LoadGameSceneCoroutine()
+    {
+        yield return new WaitUntil(() => mainSceneChange.isChangeOnOver);
         SceneManager.LoadScene(gameSceneName);
     }
 }

@@ -94,10 +94,9 @@ public class MenuTests : World
     {
         MainMenu();
         PlayerPrefs.SetInt("UnLockCharacter1", 1);
-        Object.FindObjectOfType<CardCenterChecker>(true).transform.parent.gameObject.SetActive(true);
+        CardCenterChecker checker = Object.FindObjectOfType<CardCenterChecker>(true);
+        checker.transform.parent.gameObject.SetActive(true);
         CustomizeCard[] cards = Enumerable.Range(0, 3).Select(i => Find<CustomizeCard>("HeroCard" + i)).ToArray();
-        foreach (CustomizeCard c in cards)
-            c.SetCharacter(c.myType);
         cards[2].SetCharacter(CHARACTERTYPE.JOKER);
         Assert.Equal(new[] { 500, 1000, 1500 }, cards.Select(c => (int)c.myPrice));
         Assert.Equal(new[] { 0.99f, 0.99f, 1.99f }, cards.Select(c => c.myInappPrice));
@@ -105,10 +104,10 @@ public class MenuTests : World
         Assert.Equal(new[] { true, true, false }, cards.Select(c => c.isHave));
         Assert.Equal("Berserker", cards[1].textImage.text);
 
+        // The centred card is focused.
         CustomizeCard card = cards[1];
-        Assert.False(card.GetComponent<Button>().enabled);
-        card.FocusOn();
         Run(0.7f);
+        Assert.False(cards[0].GetComponent<Button>().enabled);
         Assert.Equal(1.5f, card.transform.localScale.x, 3);
         Assert.Equal(0f, card.transform.localRotation.y, 3);
         Assert.Equal("berserkerCard", card.myImage.sprite.name);
@@ -126,8 +125,10 @@ public class MenuTests : World
         popup.gameObject.AddComponent<InfoObjectGrid>().SetCharacterInfo(CHARACTERTYPE.MAGE);
         Assert.Equal("CriticalBall", rows[0].transform.FindChild("Name").GetComponent<Text>().text);
 
-        card.FocusOff();
+        // Moved so the next card is nearest, the focus follows.
+        checker.transform.localPosition = new Vector3(-390, 0);
         Run(0.7f);
+        Assert.Equal(1.5f, cards[2].transform.localScale.x, 3);
         Assert.Equal(1f, card.transform.localScale.x, 3);
         Assert.False(card.emblemImage.gameObject.activeSelf);
         Assert.Equal("cardBack", card.bgImage.sprite.name);
@@ -205,6 +206,12 @@ public class MenuTests : World
         Assert.Null(GameObject.Find("Buy"));
         Click("Select");
         Assert.Equal(SKINTYPE.C, PlayerInfo.Instance.SelectedSkin);
+        // The wipe covers the screen before the game scene loads.
+        Assert.NotNull(GameObject.Find("MainSceneChange"));
+        Assert.NotNull(GameObject.Find("TouchBlock"));
+        Run(1.1f);
+        Assert.Equal(Scenes.MainMenu, SceneManager.GetActiveScene().name);
+        Run(0.2f);
         Assert.Equal(Scenes.Game, SceneManager.GetActiveScene().name);
     }
 
