@@ -106,6 +106,8 @@ public class SkillTests : World
         Assert.Equal(damage.Select(d => d * 2f), game.ballShoot.balls.Select(b => b.damage));
         Assert.NotNull(GameObject.Find("NecroBoneWall(Clone)"));
         Assert.Null(knight.transform.parent);
+        // The hit box, off on the prefab, waits for OnBoxCollider.
+        Assert.False(GameObject.Find("MageWarriorPhysics(Clone)").GetComponent<Collider2D>().enabled);
 
         Run(0.6f);
         GameObject physics = GameObject.Find("MageWarriorPhysics(Clone)");

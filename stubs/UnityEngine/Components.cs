@@ -134,12 +134,11 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Plays nothing; remembers every clip it was asked to play.
+    /// Plays nothing; remembers every clip it was asked to play. Pause has nothing to stop.
     /// </summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool isPlaying;
         public List<AudioClip> played = new List<AudioClip>();
 
         public void PlayOneShot(AudioClip clip)
@@ -149,13 +148,11 @@ namespace UnityEngine
 
         public void Play()
         {
-            isPlaying = true;
             played.Add(clip);
         }
 
         public void Pause()
         {
-            isPlaying = false;
         }
     }
 
@@ -238,11 +235,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "")
         {
             return values.TryGetValue(key, out object v) ? (string)v : defaultValue;
-        }
-
-        public static void SetString(string key, string value)
-        {
-            values[key] = value;
         }
 
         public static bool HasKey(string key)

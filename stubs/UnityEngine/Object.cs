@@ -134,6 +134,9 @@ namespace UnityEngine
                     continue;
                 var clone = (Component)Activator.CreateInstance(c.GetType());
                 copy.Attach(clone);
+                // A component switched off on the original stays off in the clone.
+                if (c is Behaviour b)
+                    ((Behaviour)clone).enabled = b.enabled;
                 map[c] = clone;
             }
             foreach (Transform child in source.transform.children)

@@ -55,11 +55,9 @@ namespace UnityEngine
         public Collision2D(GameObject other)
         {
             gameObject = other;
-            collider = other.GetComponent<Collider2D>();
         }
 
         public GameObject gameObject { get; private set; }
-        public Collider2D collider { get; private set; }
 
         public Transform transform
         {

@@ -21,7 +21,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentValue; }
-            set { SetParent(value); }
         }
 
         Vector3 lossyScale
@@ -43,7 +42,6 @@ namespace UnityEngine
 
         public Vector3 up
         {
-            get { return rotation * Vector3.up; }
             set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
         }
 
