@@ -20,7 +20,7 @@ public class BackTree : MonoBehaviour
 		// of shaking.
 		frontTree.DOMoveX(0.05f, 0.06f).SetDelay(0.3f);
 		backTree.DOMoveX(-0.05f, 0.06f).SetDelay(0.3f);
-		float num = 0.3f;
+		float num = 0.36f;
 		float num2 = 0.06f;
 		frontTree.DOMoveX(-0.05f, 0.06f).SetDelay(num);
 		backTree.DOMoveX(0.05f, 0.06f).SetDelay(num);

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// Aims from GameManager.ballStartPosition toward the pointer and fires the balls on release.
-/// TouchManager calls it while its object is inactive, so all work happens inside the calls.
+/// TouchManager calls it directly, so all work happens inside the calls.
 /// </summary>
 public class BallShoot : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerUpHandler
 {

@@ -20,7 +20,15 @@ public class BlockTeleport : Block
 	void TelePort()
 	{
 		int resultPosX, resultPosY;
-		// This loops forever if every cell is occupied.
+		// With every cell taken the block stays where it is.
+		bool hasEmpty = false;
+		for (int y = 0; y < BlockManager.Instance.blockStageList[0].BlockLineList.Count; y++)
+			for (int x = 0; x < BlockManager.Instance.horizontalCount; x++)
+				hasEmpty |= !BlockManager.Instance.CheckTileIsHave(x, y);
+		if (!hasEmpty)
+		{
+			return;
+		}
 		while (true)
 		{
 			resultPosY = Random.Range(0, BlockManager.Instance.blockStageList[0].BlockLineList.Count);

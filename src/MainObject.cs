@@ -130,6 +130,11 @@ public class MainObject : MonoBehaviour
     void AnimationOver()
     {
         // The flag flips up from its 90 degree start, then pulses between 1 and 1.04 forever.
+        // Pulses left from an earlier opening are stopped and both scales start again from 1.
+        flag.DOKill();
+        flag.localScale = Vector3.one;
+        ddabongRageImgTrans.DOKill();
+        ddabongRageImgTrans.localScale = Vector3.one;
         flag.DOLocalRotateQuaternion(Quaternion.identity, 0.6f)
             .OnComplete(() => {
                 flag.DOScale(1.04f, 0.3f)

@@ -94,7 +94,6 @@ public class ScoreScene : MonoBehaviour
     {
         TouchManager.Instance.ScrollTouchReset();
         AudioManager.Instance.PauseBGM();
-        AudioManager.Instance.PlaySFX("ui_scorescene");
 
         PlayerInfo.Instance.SaveScore();
         SocialPlatformManager.Instance.CheckScoreAchievement();
@@ -102,6 +101,7 @@ public class ScoreScene : MonoBehaviour
         if (PlayerInfo.Instance.CheckIsTimeCoinADS())
         {
             coinADSButton.gameObject.SetActive(true);
+            coinADSButton.DOKill();
             coinADSButton.localScale = Vector3.zero;
             coinADSButton.DOScale(1, 0.4f).SetDelay(0.5f).SetUpdate(true).OnComplete(() =>
             {

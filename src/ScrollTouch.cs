@@ -84,15 +84,19 @@ public class ScrollTouch : MonoBehaviour, IDragHandler, IPointerDownHandler, IPo
             {
                 distance *= -1f;
             }
-            // A step of 1.5 world units or more in one event is dropped and the previous position
-            // is kept. The next event is then measured from the older point. The test is
-            // one-sided, so large negative steps still pass.
-            if (distance < 1.5f)
+            // A step of 1.5 world units or more in one event, either way, is dropped and the
+            // previous position is kept. The next event is then measured from the older point.
+            // A dropped step leaves no inertia behind.
+            if (Mathf.Abs(distance) < 1.5f)
             {
                 // With a distance of 0.4 and speed 2, each enabled axis moves by 0.8.
                 moveVec *= distance * speed;
                 targetObject.Move(moveVec, spaceWorld ? Space.World : Space.Self);
                 touchPrevPosition = msPosition;
+            }
+            else
+            {
+                moveVec = Vector3.zero;
             }
         }
     }

@@ -42,11 +42,15 @@ public class ShootObject : MonoBehaviour
 
 	private void OnDisable()
 	{
-		// Cancels the pending fall so a reused object does not stop mid-flight from an earlier
-		// shot.
+		// Cancels the pending fall or homing so a reused object does not stop mid-flight from an
+		// earlier shot.
 		if (IsInvoking("FallingAfterStop"))
 		{
 			CancelInvoke("FallingAfterStop");
+		}
+		if (IsInvoking("MoveToPlayer"))
+		{
+			CancelInvoke("MoveToPlayer");
 		}
 	}
 

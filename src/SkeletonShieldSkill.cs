@@ -25,7 +25,10 @@ public class SkeletonShieldSkill : MonoBehaviour
 		// After the shake the shield resets to its local origin.
 		enemyType.enemy.modelTrans.DOShakePosition(0.2f, 0.15f).OnComplete(delegate
 		{
-			transform.localPosition = Vector3.zero;
+			if ((bool)transform)
+			{
+				transform.localPosition = Vector3.zero;
+			}
 		});
 		switch (UnityEngine.Random.Range(0, 6))
 		{

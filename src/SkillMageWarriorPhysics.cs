@@ -69,6 +69,8 @@ public class SkillMageWarriorPhysics : Skill
 
 	public override void StopSkill()
 	{
+		// A skill still waiting out its cut-scene does not start after it is stopped.
+		StopAllCoroutines();
 		SkillOver();
 	}
 

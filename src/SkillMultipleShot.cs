@@ -17,9 +17,8 @@ public class SkillMultipleShot : Skill
 		yield return new WaitForSecondsRealtime(1.41f);
 		AudioManager.Instance.PlaySFX("archer_skill");
 		Vector3 spawnPos = base.transform.position + new Vector3(0f, 1.5f, 0f);
-		// Integer division gives a symmetric fan: shootCount 3 runs i from -1 to 1, and 4 also
-		// runs -2 to 2, firing 5.
-		for (int i = -shootCount / 2; i <= shootCount / 2; i++)
+		// A symmetric fan of shootCount arrows: 3 runs i from -1 to 1, 4 from -1.5 to 1.5.
+		for (float i = -(shootCount - 1) / 2f; i <= (shootCount - 1) / 2f; i++)
 		{
 			if (ObjectPoolManager.TryGetNextObject("ArrowBall", spawnPos, Quaternion.identity, out var newObj))
 			{

@@ -35,6 +35,8 @@ public class SkillNecroBoneWall : Skill
 
 	public override void StopSkill()
 	{
+		// A wall still waiting out its cut-scene does not rise after it is stopped.
+		StopAllCoroutines();
 		DestroyBoneWall();
 	}
 

@@ -310,9 +310,8 @@ public class SkinCardCenterChecker : MonoBehaviour
             {
                 Vector3 check = myPos - currCard.transform.position;
                 transform.position = Vector3.Lerp(transform.position, transform.position + check, Time.unscaledDeltaTime * 8);
-                // Tests only the signed x gap, so any overshoot to the right also counts as
-                // arrived.
-                if (check.x <= 0.02f)
+                // Arrived once the x gap, on either side, is within 0.02.
+                if (Mathf.Abs(check.x) <= 0.02f)
                 {
 
                     UIMainManager.Instance.TouchBlockOff();

@@ -43,13 +43,13 @@ public class TouchManager : MonoBehaviour, IDragHandler, IPointerDownHandler, IP
         touchID = eventData.pointerId;
         this.eventData = eventData;
 
-        // The press is passed to the aimer first and then its object is hidden. The scroller gets
-        // the same press as well.
+        // The press is passed to the aimer, whose object stays shown until the release. The
+        // scroller gets the same press as well; BallShoot releases it.
         if (!GameManager.Instance.isBallShoot)
         {
             scrollTouch.gameObject.SetActive(true);
             ballShootTouch.OnPointerDown(eventData);
-            ballShootTouch.gameObject.SetActive(false);
+            ballShootTouch.gameObject.SetActive(true);
             scrollTouch.OnPointerDown(eventData);
         }
         else if (GameManager.Instance.isNowPlaying)

@@ -22,6 +22,8 @@ public class WarriorBall : Ball
     /// </summary>
     public override void BallSkillNormal()
     {
+        // A growth still running is finished first, so the next one adds to its end scale.
+        transform.DOKill(true);
         float scale = transform.localScale.x;
         // At full scale the method returns early, so damage stops growing too.
         if (scale == maxScale)
@@ -37,6 +39,7 @@ public class WarriorBall : Ball
     public override void BallSkillHidden()
     {
         // Hidden skill grows by 0.6 and adds 1 damage, under the same limits.
+        transform.DOKill(true);
         float scale = transform.localScale.x;
         if (scale == maxScale)
         {

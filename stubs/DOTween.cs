@@ -277,11 +277,19 @@ namespace DG.Tweening
         }
 
         /// <summary>
-        /// Kills the tweens of this target without completing them.
+        /// Kills the tweens of this target; with complete, each one that ends first jumps to its end
+        /// and runs its OnComplete.
         /// </summary>
         public static int DOKill(this Component target, bool complete = false)
         {
-            return DOTween.tweens.RemoveAll(t => t.target == (object)target);
+            List<Tween> killed = DOTween.tweens.FindAll(t => t.target == (object)target);
+            DOTween.tweens.RemoveAll(killed.Contains);
+            foreach (Tween t in killed)
+            {
+                if (complete && t.loops >= 0 && t.Advance(float.MaxValue) && t.onComplete != null)
+                    t.onComplete();
+            }
+            return killed.Count;
         }
     }
 }

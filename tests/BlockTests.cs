@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -160,6 +161,11 @@ public class BlockTests : World
         Assert.False(grid.CheckTileIsHave(0, 0));
         Assert.True(grid.CheckTileIsHave(6, 1));
         Assert.Equal("block_tele", LastSound());
+        // With every cell taken it stays where it is.
+        grid.EnableBlockType(0, 0, BlockType.BLOCK1);
+        Assert.True(Task.Run(() => Hit(Ball(), tele.gameObject)).Wait(5000));
+        Assert.Equal((6, 1), (tele.posX, tele.posY));
+        grid.DisableBlockType(0, 0);
 
         Hit(Scenes.New("NecroBall", null, typeof(NecroBall), typeof(CircleCollider2D)), tele.gameObject);
         Assert.False(tele.gameObject.activeSelf);

@@ -81,6 +81,16 @@ public class EffectTests : World
         Host.Frame(Frame);
         Assert.Equal("2", Find<Text>("GoldText").text);
 
+        // A coin taken back into the pool before it homes does not home on its next shot.
+        ShootObject reused = homing[0];
+        reused.gameObject.SetActive(true);
+        reused.ShootAfterMoveToPlayer(Vector3.up);
+        reused.gameObject.SetActive(false);
+        reused.gameObject.SetActive(true);
+        reused.Shoot(Vector3.up, 7f, 1.2f);
+        Run(1f);
+        Assert.False(reused.rigidbody2D.isKinematic);
+
         GameObject uiCoin = Scenes.New("UICoin", GameObject.Find("Canvas").transform, typeof(Animator), typeof(UICoin));
         Run(0.9f);
         Assert.True(uiCoin != null);

@@ -13,6 +13,7 @@ public class LaunchTests : World
         touch.OnPointerDown(Pointer(new Vector3(-2f, 0f)));
         touch.OnDrag(Pointer(aim));
         Assert.False(game.isBallShoot);
+        Assert.True(touch.ballShootTouch.gameObject.activeSelf);
         touch.OnPointerUp(Pointer(aim));
 
         Assert.True(game.isBallShoot);

@@ -216,6 +216,21 @@ public class MenuTests : World
     }
 
     [Fact]
+    public void SkinCarouselKeepsTouchBlockedUntilACardRightOfTheCentreArrives()
+    {
+        MainMenu();
+        Click("Play");
+        GameObject.Find("SkinPanel").transform.FindChild("Center").position = Vector3.zero;
+        Transform card = Object.FindObjectOfType<SkinCardCenterChecker>().cardList[0].transform;
+        Run(1.5f);
+        Assert.True(card.position.x > 0.02f);
+        Assert.NotNull(GameObject.Find("TouchBlock"));
+        Run(1.5f);
+        Assert.Null(GameObject.Find("TouchBlock"));
+        Assert.Equal(0f, card.position.x, 1);
+    }
+
+    [Fact]
     public void Anima2DAssetsKeepTheirDataThroughInstantiate()
     {
         var sprite = new Sprite();

@@ -51,6 +51,11 @@ public class PartyTests : PlayWorld
         Assert.Equal(x, bar.position.x);
         touch.OnPointerDown(Pointer(Vector3.zero, 3));
         Assert.False(black.activeSelf);
+        // A dropped jump as the last step leaves no inertia after the release.
+        Drag(1.6f, 3, x);
+        scroll.OnPointerUp(Pointer(new Vector3(1.6f, 1f), 3));
+        Run(0.1f);
+        Assert.Equal(x, bar.position.x, 3);
 
         TouchCheck check = Scenes.New("TouchCheck", bar, typeof(TouchCheck)).GetComponent<TouchCheck>();
         check.OnPointerDown(Pointer(Vector3.zero));
