@@ -20,32 +20,32 @@ public class BackTree : MonoBehaviour
 		// of shaking.
 		frontTree.DOMoveX(0.05f, 0.06f).SetDelay(0.3f);
 		backTree.DOMoveX(-0.05f, 0.06f).SetDelay(0.3f);
-		float num = 0.36f;
-		float num2 = 0.06f;
-		frontTree.DOMoveX(-0.05f, 0.06f).SetDelay(num);
-		backTree.DOMoveX(0.05f, 0.06f).SetDelay(num);
-		num += num2;
-		Invoke("TreeSound2", num);
-		frontTree.DOMoveX(0.05f, num2).SetDelay(num);
-		backTree.DOMoveX(-0.05f, num2).SetDelay(num);
-		num += num2;
-		frontTree.DOMoveX(-0.05f, num2).SetDelay(num);
-		backTree.DOMoveX(0.05f, num2).SetDelay(num);
-		num += num2;
-		frontTree.DOMoveX(0.05f, num2).SetDelay(num);
-		backTree.DOMoveX(-0.05f, num2).SetDelay(num);
-		num += num2;
-		frontTree.DOMoveX(-0.05f, num2).SetDelay(num);
+		float delay = 0.36f;
+		float step = 0.06f;
+		frontTree.DOMoveX(-0.05f, 0.06f).SetDelay(delay);
+		backTree.DOMoveX(0.05f, 0.06f).SetDelay(delay);
+		delay += step;
+		Invoke("TreeSound2", delay);
+		frontTree.DOMoveX(0.05f, step).SetDelay(delay);
+		backTree.DOMoveX(-0.05f, step).SetDelay(delay);
+		delay += step;
+		frontTree.DOMoveX(-0.05f, step).SetDelay(delay);
+		backTree.DOMoveX(0.05f, step).SetDelay(delay);
+		delay += step;
+		frontTree.DOMoveX(0.05f, step).SetDelay(delay);
+		backTree.DOMoveX(-0.05f, step).SetDelay(delay);
+		delay += step;
+		frontTree.DOMoveX(-0.05f, step).SetDelay(delay);
 		// The next stage starts once shaking ends, before the trees slide apart to ±8 after a
 		// further 0.2 s.
-		backTree.DOMoveX(0.05f, num2).SetDelay(num).OnComplete(delegate
+		backTree.DOMoveX(0.05f, step).SetDelay(delay).OnComplete(delegate
 		{
 			GameManager.Instance.MoveStageStart();
 		});
-		num += num2;
-		Invoke("TreeSound", num);
-		frontTree.DOMoveX(-8f, 0.5f).SetDelay(num + 0.2f);
-		backTree.DOMoveX(8f, 0.5f).SetDelay(num + 0.2f);
+		delay += step;
+		Invoke("TreeSound", delay);
+		frontTree.DOMoveX(-8f, 0.5f).SetDelay(delay + 0.2f);
+		backTree.DOMoveX(8f, 0.5f).SetDelay(delay + 0.2f);
 	}
 
 	private void TreeSound()

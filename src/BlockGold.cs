@@ -14,15 +14,15 @@ public class BlockGold : Block
             GameObject obj;
             if(ObjectPoolManager.TryGetNextObject("Coin", transform.position, Quaternion.identity, out obj))
             {
-                ShootObject object_ = obj.GetComponent<ShootObject>();
-                if (object_ != null)
+                ShootObject coin = obj.GetComponent<ShootObject>();
+                if (coin != null)
                 {
                     // The x spread of ±0.3 fans the coins slightly before normalising.
                     Vector3 shootDir = new Vector3(Random.Range(-0.3f, 0.3f), 1, 0);
-                    object_.Shoot(shootDir.normalized, 5f, 0.7f);
+                    coin.Shoot(shootDir.normalized, 5f, 0.7f);
                 }
-                // This runs even when object_ is null.
-                GameManager.Instance.AddCoinObject(object_);
+                // This runs even when coin is null.
+                GameManager.Instance.AddCoinObject(coin);
             }
         }
         AudioManager.Instance.PlaySFX("get_coin");

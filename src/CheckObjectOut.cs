@@ -5,12 +5,12 @@ public class CheckObjectOut : MonoBehaviour
 	private void OnTriggerEnter2D(Collider2D col)
 	{
 		// GetComponentInParent lets a child collider of a ball still count.
-		Ball componentInParent = col.GetComponentInParent<Ball>();
-		if (componentInParent != null)
+		Ball ball = col.GetComponentInParent<Ball>();
+		if (ball != null)
 		{
 			// The ball leaves the game's set before it is deactivated.
-			GameManager.Instance.RemoveBallSet(componentInParent);
-			componentInParent.gameObject.SetActive(false);
+			GameManager.Instance.RemoveBallSet(ball);
+			ball.gameObject.SetActive(false);
 		}
 	}
 }

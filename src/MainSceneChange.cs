@@ -27,7 +27,7 @@ public class MainSceneChange : MonoBehaviour
     {
         isChangeOnOver = false;
         isChangeOffOver = false;
-        StartCoroutine(Test());
+        StartCoroutine(ChangeOnOffCoroutine());
     }
 
     public void ChangeOn()
@@ -37,12 +37,12 @@ public class MainSceneChange : MonoBehaviour
             myChildren[i].localRotation = Quaternion.Euler(0, 0, -90);
             // Children fan from 160 degrees down in 23.3333 steps; child 1 gets 160, child 4 gets
             // 90.
-            float conX = 160 - ((i - 1) * 23.3333f);
+            float targetAngle = 160 - ((i - 1) * 23.3333f);
             if( i == myChildren.Length - 1 )
             {
                 // Each later child starts 0.1s later and runs 0.1s shorter, so all finish together
                 // at 1.2s.
-                myChildren[i].DOLocalRotateQuaternion(Quaternion.Euler(0, 0, conX), 1.2f - ((i - 1) * 0.1f))
+                myChildren[i].DOLocalRotateQuaternion(Quaternion.Euler(0, 0, targetAngle), 1.2f - ((i - 1) * 0.1f))
                             .SetEase(Ease.OutQuad)
                             .SetDelay((i - 1) * 0.1f)
                             .OnComplete(()=> {
@@ -51,7 +51,7 @@ public class MainSceneChange : MonoBehaviour
             }
             else
             {
-                myChildren[i].DOLocalRotateQuaternion(Quaternion.Euler(0, 0, conX), 1.2f - ((i - 1) * 0.1f))
+                myChildren[i].DOLocalRotateQuaternion(Quaternion.Euler(0, 0, targetAngle), 1.2f - ((i - 1) * 0.1f))
                             .SetEase(Ease.OutQuad)
                             .SetDelay((i - 1) * 0.1f);
             }
@@ -60,7 +60,7 @@ public class MainSceneChange : MonoBehaviour
     /// <summary>
     /// Plays the wipe in, holds for 2s, then plays it out; runs on every enable.
     /// </summary>
-    IEnumerator Test()
+    IEnumerator ChangeOnOffCoroutine()
     {
         ChangeOn();
         yield return new WaitForSeconds(2);
@@ -69,26 +69,25 @@ public class MainSceneChange : MonoBehaviour
     public void ChangeOff()
     {
 
-        // Runs in reverse so the last child leaves first; iCon is its stagger index, 1 for the
-        // last child.
+        // Runs in reverse so the last child leaves first; staggerIndex is 1 for the last child.
         for (int i = myChildren.Length - 1; i >= 1; i--)
         {
-            float conX = 270;
-            int iCon = myChildren.Length - i;
+            float targetAngle = 270;
+            int staggerIndex = myChildren.Length - i;
             if( i == 1)
             {
                 // Child 1 has the longest delay and ends last, so its completion marks the whole
                 // wipe out.
-                myChildren[i].DOLocalRotateQuaternion(Quaternion.Euler(0, 0, conX), 1.2f - ((iCon - 1) * 0.1f))
-                    .SetDelay((iCon - 1) * 0.1f)
+                myChildren[i].DOLocalRotateQuaternion(Quaternion.Euler(0, 0, targetAngle), 1.2f - ((staggerIndex - 1) * 0.1f))
+                    .SetDelay((staggerIndex - 1) * 0.1f)
                     .OnComplete(()=> {
                         ChangeOffOver();
                     });
             }
             else
             {
-                myChildren[i].DOLocalRotateQuaternion(Quaternion.Euler(0, 0, conX), 1.2f - ((iCon - 1) * 0.1f))
-                    .SetDelay((iCon - 1) * 0.1f);
+                myChildren[i].DOLocalRotateQuaternion(Quaternion.Euler(0, 0, targetAngle), 1.2f - ((staggerIndex - 1) * 0.1f))
+                    .SetDelay((staggerIndex - 1) * 0.1f);
             }
 
         }

@@ -22,14 +22,14 @@ public class SkillMultipleShot : Skill
 		{
 			if (ObjectPoolManager.TryGetNextObject("ArrowBall", spawnPos, Quaternion.identity, out var newObj))
 			{
-				Ball component = newObj.GetComponent<Ball>();
+				Ball arrow = newObj.GetComponent<Ball>();
 				Vector3 dir = Vector3.up;
 				// Each step tilts the arrow by 0.2 on x before normalizing, so i = 1 gives about
 				// 11 degrees off vertical.
 				dir.x = (float)i * 0.2f;
 				dir.Normalize();
-				component.transform.up = dir;
-				component.Fire(dir, false, false);
+				arrow.transform.up = dir;
+				arrow.Fire(dir, false, false);
 			}
 		}
 	}

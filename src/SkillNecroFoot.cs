@@ -120,10 +120,10 @@ public class SkillNecroFoot : Skill
 		{
 			totalTime += Time.fixedDeltaTime;
 			float t = Mathf.Clamp01(totalTime / intervalTime);
-			float radius2 = Mathf.Lerp(radius, targetRadius, t);
+			float newRadius = Mathf.Lerp(radius, targetRadius, t);
 			if ((bool)circleCollider2D)
 			{
-				circleCollider2D.radius = radius2;
+				circleCollider2D.radius = newRadius;
 			}
 			// The last pass sets t to 1 before breaking, so the final radius is exactly 1.8.
 			if (!(totalTime < intervalTime))

@@ -15,9 +15,9 @@ public class SkillSwardBall : Skill
 		yield return new WaitForSecondsRealtime(1.41f);
 		if (ObjectPoolManager.TryGetNextObject("SwardBall", base.transform.position + new Vector3(0f, 1.5f, 0f), Quaternion.identity, out var newObj))
 		{
-			SwardBall component = newObj.GetComponent<SwardBall>();
+			SwardBall swardBall = newObj.GetComponent<SwardBall>();
 			// Fires straight up from 1.5 units above the character.
-			component.Fire(Vector3.up, true, false);
+			swardBall.Fire(Vector3.up, true, false);
 		}
 	}
 

@@ -21,13 +21,13 @@ public class SkillThief : Skill
 		yield return new WaitForSecondsRealtime(1.41f);
 		if (ObjectPoolManager.TryGetNextObject("KnifeBall", base.transform.position + new Vector3(0f, 1.5f, 0f), Quaternion.identity, out var newObj))
 		{
-			KnifeBall component = newObj.GetComponent<KnifeBall>();
+			KnifeBall knifeBall = newObj.GetComponent<KnifeBall>();
 			// Inspector values are copied onto the pooled ball before Fire, so settings from an
 			// earlier user are overwritten.
-			component.damage = damage;
-			component.durationTime = duration;
-			component.dotInterval = damageInterval;
-			component.Fire(Vector3.up, true, false);
+			knifeBall.damage = damage;
+			knifeBall.durationTime = duration;
+			knifeBall.dotInterval = damageInterval;
+			knifeBall.Fire(Vector3.up, true, false);
 		}
 	}
 

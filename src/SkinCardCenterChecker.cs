@@ -54,15 +54,15 @@ public class SkinCardCenterChecker : MonoBehaviour
             for (int i = 0; i < 4; i++)
             {
 
-                GameObject cObj = Instantiate(skinCardSrc, transform);
-                if (cObj != null)
+                GameObject cardObj = Instantiate(skinCardSrc, transform);
+                if (cardObj != null)
                 {
-                    SkinCard sckCard = cObj.GetComponent<SkinCard>();
-                    cObj.transform.localScale = Vector3.one;
-                    if (sckCard)
+                    SkinCard skinCard = cardObj.GetComponent<SkinCard>();
+                    cardObj.transform.localScale = Vector3.one;
+                    if (skinCard)
                     {
-                        sckCard.SetSkin((SKINTYPE)i);
-                        cardList.Add(sckCard);
+                        skinCard.SetSkin((SKINTYPE)i);
+                        cardList.Add(skinCard);
                     }
                 }
             }

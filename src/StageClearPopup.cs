@@ -41,7 +41,7 @@ public class StageClearPopup : MonoBehaviour
         // SetUpdate(true), or it would never play.
         StartCoroutine(OnEnableNextFrame());
         backImage.color = new Color(0f, 0f, 0f, 0f);
-        int temp = 0;
+        int count = 0;
         // When SCORE is 6 or lower, the three cards come from types 0–4. Above 6, there is a 15%
         // chance they are limited to types 0–3.
         if (GameManager.Instance.SCORE <= 6)
@@ -54,8 +54,8 @@ public class StageClearPopup : MonoBehaviour
                 if (!cardTypeList.Contains(type))
                 {
                     cardTypeList.Add(type);
-                    temp++;
-                    if (temp >= 3)
+                    count++;
+                    if (count >= 3)
                     {
                         break;
                     }
@@ -74,8 +74,8 @@ public class StageClearPopup : MonoBehaviour
                     if (!cardTypeList.Contains(type))
                     {
                         cardTypeList.Add(type);
-                        temp++;
-                        if (temp >= 3)
+                        count++;
+                        if (count >= 3)
                         {
                             break;
                         }
@@ -90,8 +90,8 @@ public class StageClearPopup : MonoBehaviour
                     if (!cardTypeList.Contains(type))
                     {
                         cardTypeList.Add(type);
-                        temp++;
-                        if (temp >= 3)
+                        count++;
+                        if (count >= 3)
                         {
                             break;
                         }

@@ -25,9 +25,9 @@ public class UICoin : MonoBehaviour
         yield return null;
         while (true)
         {
-            AnimatorStateInfo a = anim.GetCurrentAnimatorStateInfo(0);
+            AnimatorStateInfo stateInfo = anim.GetCurrentAnimatorStateInfo(0);
 
-            if (a.normalizedTime >= 1f)
+            if (stateInfo.normalizedTime >= 1f)
             {
                 Destroy(this.gameObject);
                 break;
