@@ -66,7 +66,7 @@ public class ShootObject : MonoBehaviour
 		StopAllCoroutines();
 		rigidbody2D.velocity = Vector3.zero;
 		rigidbody2D.isKinematic = true;
-		if (base.gameObject.activeSelf)
+		if (gameObject.activeSelf)
 		{
 			StartCoroutine(MoveToPlayerCoroutine());
 		}
@@ -99,7 +99,7 @@ public class ShootObject : MonoBehaviour
 	{
 		while (true)
 		{
-			transform.position += new Vector3(0f, (0f - fallingSpeedPerSec) * Time.deltaTime);
+			transform.position += new Vector3(0f, -fallingSpeedPerSec * Time.deltaTime);
 			yield return null;
 		}
 	}
@@ -107,6 +107,6 @@ public class ShootObject : MonoBehaviour
 	private void OnTriggerEnter2D(Collider2D col)
 	{
 		// Any trigger contact deactivates the object, returning it for reuse.
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 }

@@ -25,12 +25,12 @@ public class SkeletonShieldSkill : MonoBehaviour
 		// After the shake the shield resets to its local origin.
 		enemyType.enemy.modelTrans.DOShakePosition(0.2f, 0.15f).OnComplete(delegate
 		{
-			if ((bool)transform)
+			if (transform)
 			{
 				transform.localPosition = Vector3.zero;
 			}
 		});
-		switch (UnityEngine.Random.Range(0, 6))
+		switch (Random.Range(0, 6))
 		{
 		case 0:
 			AudioManager.Instance.PlaySFX("skull_shieldhit1");
@@ -55,17 +55,17 @@ public class SkeletonShieldSkill : MonoBehaviour
 		{
 			// Breaking the shield restarts the enemy's skill cooldown and clears its pre-hit
 			// action.
-			if ((bool)enemyType)
+			if (enemyType)
 			{
 				enemyType.SkillOverReCoolTime();
 				enemyType.enemy.hitBeforeAction = null;
 			}
-			Object.Destroy(base.gameObject);
+			Object.Destroy(gameObject);
 		}
 	}
 
 	public void DestroyThisObject()
 	{
-		Object.Destroy(base.gameObject);
+		Object.Destroy(gameObject);
 	}
 }

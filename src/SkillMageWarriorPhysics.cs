@@ -32,7 +32,7 @@ public class SkillMageWarriorPhysics : Skill
 
 	public override void Fire()
 	{
-		prevParent = base.transform.parent;
+		prevParent = transform.parent;
 		UIManager.Instance.AddSkillCutScene(CHARACTERTYPE.MAGEWARRIOR, 1);
 		UIManager.Instance.OffSkillUIGroup();
 		StartCoroutine(SkillFire());
@@ -44,10 +44,10 @@ public class SkillMageWarriorPhysics : Skill
 		// the delay.
 		yield return new WaitForSecondsRealtime(1.41f);
 		myCharacter.isCantPush = true;
-		prevLocalPos = base.transform.localPosition;
+		prevLocalPos = transform.localPosition;
 		// Unparents so the character can be raised in world space; SkillOver restores prevParent.
-		base.transform.SetParent(null);
-		if ((bool)spriteRenderer)
+		transform.SetParent(null);
+		if (spriteRenderer)
 		{
 			spriteRenderer.sortingLayerName = "particle";
 			spriteRenderer.sortingOrder = 2;
@@ -56,9 +56,9 @@ public class SkillMageWarriorPhysics : Skill
 		{
 			// The effect spawns at the character's x with y and z at zero.
 			Vector3 position = Vector3.zero;
-			position.x = base.transform.position.x;
+			position.x = transform.position.x;
 			skillObj = Object.Instantiate(mageWarriorPhysicsSrc, position, Quaternion.identity);
-			if ((bool)skillObj)
+			if (skillObj)
 			{
 				skillAnim = skillObj.GetComponent<Animator>();
 				mwpc = skillObj.GetComponent<MageWarriorPhysicsCollision>();
@@ -80,7 +80,7 @@ public class SkillMageWarriorPhysics : Skill
 		bool isOnce = false;
 		while (true)
 		{
-			if (!(skillAnim != null))
+			if (skillAnim == null)
 			{
 				break;
 			}
@@ -89,9 +89,9 @@ public class SkillMageWarriorPhysics : Skill
 			// box is enabled.
 			if (!isOnce && currentAnimatorStateInfo.normalizedTime >= 0.557f)
 			{
-				base.transform.position += new Vector3(0f, 6.55f, 0f);
+				transform.position += new Vector3(0f, 6.55f, 0f);
 				isOnce = true;
-				if ((bool)mwpc)
+				if (mwpc)
 				{
 					mwpc.OnBoxCollider();
 				}
@@ -101,7 +101,7 @@ public class SkillMageWarriorPhysics : Skill
 			if (currentAnimatorStateInfo.normalizedTime >= 1f)
 			{
 				SkillOver();
-				if ((bool)mwpc)
+				if (mwpc)
 				{
 					mwpc.EnemyHurt(1f * (int)GameManager.Instance.PHYSICSDAMAGEUP);
 				}
@@ -114,23 +114,23 @@ public class SkillMageWarriorPhysics : Skill
 	private void SkillOver()
 	{
 		myCharacter.isCantPush = false;
-		if ((bool)prevParent)
+		if (prevParent)
 		{
-			base.transform.SetParent(prevParent);
+			transform.SetParent(prevParent);
 		}
 		// Resets the marker so a second SkillOver call, such as from StopSkill, does not tween
 		// again.
 		if (prevLocalPos != Vector3.one)
 		{
-			base.transform.DOLocalMove(prevLocalPos, 0.6f).SetEase(Ease.OutCubic);
+			transform.DOLocalMove(prevLocalPos, 0.6f).SetEase(Ease.OutCubic);
 			prevLocalPos = Vector3.one;
 		}
-		if ((bool)spriteRenderer)
+		if (spriteRenderer)
 		{
 			spriteRenderer.sortingLayerName = "Character";
 			spriteRenderer.sortingOrder = 0;
 		}
-		if ((bool)skillObj)
+		if (skillObj)
 		{
 			Object.Destroy(skillObj);
 		}

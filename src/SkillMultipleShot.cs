@@ -16,7 +16,7 @@ public class SkillMultipleShot : Skill
 	{
 		yield return new WaitForSecondsRealtime(1.41f);
 		AudioManager.Instance.PlaySFX("archer_skill");
-		Vector3 spawnPos = base.transform.position + new Vector3(0f, 1.5f, 0f);
+		Vector3 spawnPos = transform.position + new Vector3(0f, 1.5f, 0f);
 		// A symmetric fan of shootCount arrows: 3 runs i from -1 to 1, 4 from -1.5 to 1.5.
 		for (float i = -(shootCount - 1) / 2f; i <= (shootCount - 1) / 2f; i++)
 		{
@@ -26,7 +26,7 @@ public class SkillMultipleShot : Skill
 				Vector3 dir = Vector3.up;
 				// Each step tilts the arrow by 0.2 on x before normalizing, so i = 1 gives about
 				// 11 degrees off vertical.
-				dir.x = (float)i * 0.2f;
+				dir.x = i * 0.2f;
 				dir.Normalize();
 				arrow.transform.up = dir;
 				arrow.Fire(dir, false, false);

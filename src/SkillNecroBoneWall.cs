@@ -21,7 +21,7 @@ public class SkillNecroBoneWall : Skill
 		yield return new WaitForSecondsRealtime(1.41f);
 		// The earlier wall goes when the new one rises.
 		DestroyBoneWall();
-		if ((bool)skillEffectSrc)
+		if (skillEffectSrc)
 		{
 			effectObj = Object.Instantiate(skillEffectSrc, Vector3.zero, Quaternion.identity);
 		}
@@ -50,7 +50,7 @@ public class SkillNecroBoneWall : Skill
 		{
 			CancelInvoke("DestroyBoneWall");
 		}
-		if ((bool)effectObj)
+		if (effectObj)
 		{
 			Object.Destroy(effectObj);
 			effectObj = null;

@@ -31,15 +31,15 @@ public class SkillNecroFoot : Skill
 	public override IEnumerator SkillFire()
 	{
 		yield return new WaitForSecondsRealtime(1.41f);
-		if ((bool)skillEffectSrc)
+		if (skillEffectSrc)
 		{
 			// Spawns on the boss, so a bossEnemy must exist when the cut-scene ends.
 			effectObj = Object.Instantiate(skillEffectSrc, EnemyManager.Instance.bossEnemy.transform.position, Quaternion.identity);
-			if ((bool)effectObj)
+			if (effectObj)
 			{
 				effectAnim = effectObj.GetComponent<Animator>();
 				circleCollider2D = effectObj.GetComponentInChildren<CircleCollider2D>();
-				if ((bool)circleCollider2D)
+				if (circleCollider2D)
 				{
 					// The collider starts disabled and is switched on later, timed to the
 					// animation.
@@ -61,7 +61,7 @@ public class SkillNecroFoot : Skill
 		bool isOnCollider = false;
 		while (true)
 		{
-			if (!(effectAnim != null))
+			if (effectAnim == null)
 			{
 				break;
 			}
@@ -72,7 +72,7 @@ public class SkillNecroFoot : Skill
 			{
 				isOnCollider = true;
 				StartCoroutine(CircleColliderRadius());
-				if ((bool)circleCollider2D)
+				if (circleCollider2D)
 				{
 					circleCollider2D.enabled = true;
 				}
@@ -85,7 +85,7 @@ public class SkillNecroFoot : Skill
 				{
 					isHurt = true;
 					EnemyManager.Instance.AllEnemyPercentHurt(0.6f);
-					if ((bool)audioSource && (bool)explo)
+					if (audioSource && explo)
 					{
 						audioSource.PlayOneShot(explo);
 					}
@@ -121,12 +121,12 @@ public class SkillNecroFoot : Skill
 			totalTime += Time.fixedDeltaTime;
 			float t = Mathf.Clamp01(totalTime / intervalTime);
 			float newRadius = Mathf.Lerp(radius, targetRadius, t);
-			if ((bool)circleCollider2D)
+			if (circleCollider2D)
 			{
 				circleCollider2D.radius = newRadius;
 			}
 			// The last pass sets t to 1 before breaking, so the final radius is exactly 1.8.
-			if (!(totalTime < intervalTime))
+			if (totalTime >= intervalTime)
 			{
 				break;
 			}

@@ -13,7 +13,7 @@ public class SkillSwardBall : Skill
 	public override IEnumerator SkillFire()
 	{
 		yield return new WaitForSecondsRealtime(1.41f);
-		if (ObjectPoolManager.TryGetNextObject("SwardBall", base.transform.position + new Vector3(0f, 1.5f, 0f), Quaternion.identity, out var newObj))
+		if (ObjectPoolManager.TryGetNextObject("SwardBall", transform.position + new Vector3(0f, 1.5f, 0f), Quaternion.identity, out var newObj))
 		{
 			SwardBall swardBall = newObj.GetComponent<SwardBall>();
 			// Fires straight up from 1.5 units above the character.

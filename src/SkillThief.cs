@@ -19,7 +19,7 @@ public class SkillThief : Skill
 	public override IEnumerator SkillFire()
 	{
 		yield return new WaitForSecondsRealtime(1.41f);
-		if (ObjectPoolManager.TryGetNextObject("KnifeBall", base.transform.position + new Vector3(0f, 1.5f, 0f), Quaternion.identity, out var newObj))
+		if (ObjectPoolManager.TryGetNextObject("KnifeBall", transform.position + new Vector3(0f, 1.5f, 0f), Quaternion.identity, out var newObj))
 		{
 			KnifeBall knifeBall = newObj.GetComponent<KnifeBall>();
 			// Inspector values are copied onto the pooled ball before Fire, so settings from an

@@ -29,7 +29,7 @@ public class StageLoop : MonoBehaviour
 				yield return new WaitUntil(() => sideTreeList[0].position.y < loopLimitPosY);
 				// Moving the lowest tree up by loopHeight times the count places it above the
 				// rest; with 4 trees it moves 18 units.
-				sideTreeList[0].position += new Vector3(0f, loopHeight * (float)sideTreeList.Count);
+				sideTreeList[0].position += new Vector3(0f, loopHeight * sideTreeList.Count);
 				sideTreeList.Sort(ListCompare);
 				for (int i = 0; i < sideTreeList.Count; i++)
 				{
@@ -63,7 +63,7 @@ public class StageLoop : MonoBehaviour
 		{
 			for (int i = 0; i < sideTreeList.Count; i++)
 			{
-				sideTreeList[i].Translate(0f, (0f - movePerSec) * Time.deltaTime, 0f, Space.World);
+				sideTreeList[i].Translate(0f, -movePerSec * Time.deltaTime, 0f, Space.World);
 			}
 			yield return null;
 		}
