@@ -22,8 +22,8 @@ public class BackTree : MonoBehaviour
 		backTree.DOMoveX(-0.05f, 0.06f).SetDelay(0.3f);
 		float delay = 0.36f;
 		float step = 0.06f;
-		frontTree.DOMoveX(-0.05f, 0.06f).SetDelay(delay);
-		backTree.DOMoveX(0.05f, 0.06f).SetDelay(delay);
+		frontTree.DOMoveX(-0.05f, step).SetDelay(delay);
+		backTree.DOMoveX(0.05f, step).SetDelay(delay);
 		delay += step;
 		Invoke("TreeSound2", delay);
 		frontTree.DOMoveX(0.05f, step).SetDelay(delay);

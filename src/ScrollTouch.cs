@@ -46,8 +46,7 @@ public class ScrollTouch : MonoBehaviour, IDragHandler, IPointerDownHandler, IPo
         touchID = eventData.pointerId;
 
         //터치가 시작되는 곳의 터치될 위치(스프라이트월드기준 좌표)
-        Vector2 msPrevPosition = Camera.main.ScreenToWorldPoint(eventData.position);
-        touchPrevPosition = msPrevPosition;
+        touchPrevPosition = Camera.main.ScreenToWorldPoint(eventData.position);
         UIManager.Instance.BlackScreenOff();
     }
 
@@ -68,8 +67,7 @@ public class ScrollTouch : MonoBehaviour, IDragHandler, IPointerDownHandler, IPo
 
             float distance = 0f;
             //이번 프레임에 드래그된 지점(스프라이트월드기준 좌표)
-            Vector2 msPosition = eventData.position;
-            msPosition = Camera.main.ScreenToWorldPoint(msPosition);
+            Vector2 msPosition = Camera.main.ScreenToWorldPoint(eventData.position);
             switch (touchType)
             {
                 case TOUCHTYPE.VERTICAL:

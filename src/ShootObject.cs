@@ -74,8 +74,7 @@ public class ShootObject : MonoBehaviour
 
 	private IEnumerator MoveToPlayerCoroutine()
 	{
-		Transform targetTrans = null;
-		targetTrans = GameManager.Instance.characterBarGroup.transform;
+		Transform targetTrans = GameManager.Instance.characterBarGroup.transform;
 		while (true)
 		{
 			if (targetTrans != null)

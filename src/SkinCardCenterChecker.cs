@@ -81,7 +81,7 @@ public class SkinCardCenterChecker : MonoBehaviour
             glg = GetComponent<GridLayoutGroup>();
         }
         // Starts with zero-width cells and zero scale; OnEnableCoroutine grows them.
-        glg.cellSize = new Vector2(-0, 1500);
+        glg.cellSize = new Vector2(0, 1500);
         glg.spacing = new Vector2(0, 0);
         glg.transform.localScale = Vector3.zero;
 
